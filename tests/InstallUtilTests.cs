@@ -6,6 +6,7 @@ public class InstallUtilTests
 {
     // Fails when the installer is not found, not created, or throws in one of its install phases.
     [Theory]
+    [InlineData(typeof(SolZipGuidanceGATInstaller.InstallerClass))]
     [InlineData(typeof(SunZip.SunZipInstall))]
     [InlineData(typeof(SolZip.SolZipInstall))]
     public void InstallsWithUserLevel(Type installer)
