@@ -2,6 +2,9 @@ using System;
 using System.Configuration.Install;
 using System.ComponentModel;
 using System.Collections;
+using System.Linq;
+using System.Runtime.InteropServices;
+using Microsoft.Win32;
 
 namespace SunZip
 {
@@ -40,13 +43,14 @@ namespace SunZip
 
             // Reads the stored value, not this process's expanded copy; it is null when no Path
             // exists at the chosen level, which falls through to set Path to just the new folder.
-            string envPath = System.Environment.GetEnvironmentVariable("Path",EnvVarLevel);
+            RegistryKey envKey = EnvVarLevel == EnvironmentVariableTarget.User
+                ? Registry.CurrentUser.CreateSubKey("Environment")
+                : Registry.LocalMachine.CreateSubKey(@"System\CurrentControlSet\Control\Session Manager\Environment");
+            string envPath = (string)envKey.GetValue("Path", null, RegistryValueOptions.DoNotExpandEnvironmentNames);
 
             // Avoid NullReferenceException when checking path
-            if (!string.IsNullOrEmpty(envPath) && !string.IsNullOrEmpty(path) && !envPath.Contains(path))
+            if (!string.IsNullOrEmpty(envPath) && !string.IsNullOrEmpty(path) && !envPath.Split(';').Contains(path))
             {
-                // Contains is a substring test, so a folder whose path is part of a longer listed
-                // entry counts as present and is not added.
                 path = envPath + ";" + path;
             }
             else if (!string.IsNullOrEmpty(envPath))
@@ -54,7 +58,16 @@ namespace SunZip
                 return;
             }
             
-            System.Environment.SetEnvironmentVariable("Path", path, EnvVarLevel);
+            // Written back as an expandable string, then running programs such as the shell are told
+            // (HWND_BROADCAST, WM_SETTINGCHANGE) that the environment changed.
+            envKey.SetValue("Path", path, RegistryValueKind.ExpandString);
+            if (System.Environment.OSVersion.Platform == PlatformID.Win32NT)
+            {
+                SendMessageTimeout(new IntPtr(0xffff), 0x1A, IntPtr.Zero, "Environment", 0, 1000, IntPtr.Zero);
+            }
         }
+
+        [DllImport("user32.dll", CharSet = CharSet.Auto)]
+        private static extern IntPtr SendMessageTimeout(IntPtr hWnd, int msg, IntPtr wParam, string lParam, int flags, int timeout, IntPtr result);
     }
 }

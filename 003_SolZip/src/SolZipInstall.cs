@@ -3,6 +3,8 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
 using System.IO;
+using System.Runtime.InteropServices;
+using Microsoft.Win32;
 
 namespace SolZip
 {
@@ -44,22 +46,32 @@ namespace SolZip
 
             // This reads only the chosen scope's own value, not the merged PATH of the running
             // process.
-            string envPath = Environment.GetEnvironmentVariable("Path", envTarget);
+            RegistryKey envKey = envTarget == EnvironmentVariableTarget.User
+                ? Registry.CurrentUser.CreateSubKey("Environment")
+                : Registry.LocalMachine.CreateSubKey(@"System\CurrentControlSet\Control\Session Manager\Environment");
+            string envPath = (string)envKey.GetValue("Path", null, RegistryValueOptions.DoNotExpandEnvironmentNames);
 
             // Comparing against the list read from the same scope means a folder already present
             // there is left alone, so repeated installs do not grow the list.
-            if (!String.IsNullOrEmpty(envPath) && envPath.Contains(path))
+            if (!String.IsNullOrEmpty(envPath) && envPath.Split(';').Contains(path))
             { return; }
 
-            if (!String.IsNullOrEmpty(envPath) && !String.IsNullOrEmpty(path) && !envPath.Contains(path))
+            if (!String.IsNullOrEmpty(envPath) && !String.IsNullOrEmpty(path) && !envPath.Split(';').Contains(path))
             {
                 // With an existing list "C:\a", the result is "C:\a;" plus the folder; an empty
                 // list is replaced by the folder alone.
                 path = envPath + ";" + path;
             }
 
-            Environment.SetEnvironmentVariable("Path", path, envTarget);
+            // Written back as an expandable string, then running programs such as the shell are told
+            // (HWND_BROADCAST, WM_SETTINGCHANGE) that the environment changed.
+            envKey.SetValue("Path", path, RegistryValueKind.ExpandString);
+            if (Environment.OSVersion.Platform == PlatformID.Win32NT)
+            { SendMessageTimeout(new IntPtr(0xffff), 0x1A, IntPtr.Zero, "Environment", 0, 1000, IntPtr.Zero); }
         }
+
+        [DllImport("user32.dll", CharSet = CharSet.Auto)]
+        private static extern IntPtr SendMessageTimeout(IntPtr hWnd, int msg, IntPtr wParam, string lParam, int flags, int timeout, IntPtr result);
 
     }
 
